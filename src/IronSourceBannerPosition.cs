@@ -1,0 +1,8 @@
+/// <summary>
+/// Starts at 1, so the default value 0 names no position.
+/// </summary>
+public enum IronSourceBannerPosition
+{
+  TOP = 1,
+  BOTTOM = 2
+};
