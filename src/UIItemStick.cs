@@ -18,7 +18,7 @@ public class UIItemStick : UI_ItemStickBase {
 		
 		if(!string.IsNullOrEmpty(StickConfig.icon))
 		{
-			if(StickConfig.subType == GameConfigUnlock.SUBTYPE.NORMAL)
+			if(StickConfig.subType == GameConfigUnlock.SUBTYPE.STICK)
 			{
 				this.Child[Plh_icon].GetComponent<Image>().sprite = NBAssetBundleManager.GetSingleton().LoadAsset<Sprite> (skin.icon.ToLower (), StickConfig.icon);
 			}

@@ -178,7 +178,11 @@ public class UILevelInfo : UI_LevelInfoBase
 
     bool OnShowRecommand(IEvent evt)
     {
-        List<GameConfigUnlock> rcmds = MonoBehaviourSingleton<GameUser>.GetSingleton().GetRecommandSticks();
+        List<GameConfigUnlock> rcmds = MonoBehaviourSingleton<GameUser>.GetSingleton().GetRecommandSticks(false);
+        if (rcmds.Count > 0)
+        {
+            UIUtil.LoadUI("UI_Recommand", Vector3.zero, transform).AddComponent<UIRecommand>().StickConfig = GameUtil.RandomOne(rcmds);
+        }
         MonoBehaviourSingleton<UPSDKMgr>.GetSingleton().LoadNativeAd(PanelId);
         return true;
     }
@@ -472,6 +476,8 @@ public class UILevelInfo : UI_LevelInfoBase
         if (MonoBehaviourSingleton<FireBaseMgr>.GetSingleton().IsFeverModeA)
         {
             Show(Txt_Continue, true);//激活continue
+            Show(Btn_Stick, true);
+            Show(Btn_Skin, true);
             Show(Img_Modal, true);//允许全屏触发点击事件
         }
         else
@@ -778,7 +784,11 @@ public class UILevelInfo : UI_LevelInfoBase
             Show(Ctn_Level_Anim, false);
             StartCoroutine(DelayAddEvent(Child[Ctn_Level_Anim].GetComponent<AnimateEvent>(), OnLevelUpAnimEnd));
         }
-        MonoBehaviourSingleton<GameUser>.GetSingleton().CheckSticks();
+        int newStick = MonoBehaviourSingleton<GameUser>.GetSingleton().CheckSticks();
+        if (newStick >= 0)
+        {
+            MonoBehaviourSingleton<UISystem>.GetSingleton().LoadWidget<UIUnlockStick>("UI_Unlocked").StickConfig = MonoBehaviourSingleton<GameConfig>.GetSingleton().GetStick(newStick);
+        }
         if (!MonoBehaviourSingleton<UISystem>.GetSingleton().hasWidgetByClass<UIUnlockStick>())
         {
             OnShowRecommand(null);

@@ -41,6 +41,10 @@ public class UIRelive : UI_ReliveBase
         {
             List<GameConfigUnlock> recommondSticks = GameUser.GetSingleton().GetRecommandSticks(true);
             int recommendNum = recommondSticks.Count;
+            if (recommendNum > 0)
+            {
+                UIUtil.LoadUI("UI_Recommand", Vector3.zero, Child[Plh_recommand].transform).AddComponent<UIRecommand>().StickConfig = GameUtil.RandomOne(recommondSticks);
+            }
             SubscribeEvent((int)CmdEvent.MtgNativeLoaded, this.OnMtgNativeLoaded);
             UPSDKMgr.GetSingleton().LoadNativeAd(PanelId);
 
@@ -60,7 +64,7 @@ public class UIRelive : UI_ReliveBase
         coverImage = Child[Img_AdCover].GetComponent<Image>();
         iconImage = Child[Img_AdIcon].GetComponent<Image>();
         
-        Show(this.Ctn_NativeAd, false);
+        Show(Ctn_NativeAd, false);
     }
 
     bool OnMtgNativeLoaded(IEvent evt)
@@ -97,7 +101,7 @@ public class UIRelive : UI_ReliveBase
             UPSDKMgr.GetSingleton().RegisterUIView(AdRect, PanelId);
         }
 
-        Show(this.Ctn_NativeAd, true);
+        Show(Ctn_NativeAd, true);
         EventUtil.CheckEvent("NoRelive_Native_Check", null);
         
         return false;

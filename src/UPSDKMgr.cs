@@ -107,7 +107,10 @@ public class UPSDKMgr : MonoBehaviourSingleton<UPSDKMgr> {
         Mintegral.loadNativePluginsForAdUnits(infos);
     }
     public void LoadNativeAd(int pid) {
-        
+        NowNativePanelId = pid;
+        LastUnitId = unitId;
+        unitId = _adUnitDict[Native][(pid - 1) * 2];
+        Mintegral.requestNativeAd(unitId);
     }
     public void RegisterUIView(Rect rect, int pid)
     {

@@ -142,7 +142,7 @@ namespace GameCenter.Splash
 
         private static void DownloadPicture(string path, string url, Action<GameCenter.Util.DownLoad.DownloadTask> onDownloadComplete = null)
         {
-            GameCenter.Util.DownLoad.Instance.AddDownLoadTask(new GameCenter.Util.DownLoad.DownloadTask(path, url,
+            GameCenter.Util.DownLoad.DownLoad.Instance.AddDownLoadTask(new GameCenter.Util.DownLoad.DownloadTask(path, url,
                 onDownloadComplete: onDownloadComplete,
                 onDownloadFailed: task => { }));
         }

@@ -34,6 +34,7 @@ namespace GameCenter.Splash
 
         private void Awake()
         {
+            enabled = false;
             // Application.persistentDataPath cannot be read in a MonoBehaviour field initializer,
             // so the paths are combined here.
             _splashName = System.IO.Path.Combine(Application.persistentDataPath, _splashName);
@@ -148,6 +149,7 @@ namespace GameCenter.Splash
             {
                 buttonImage.gameObject.SetActive(false);
             }
+            enabled = true;
         }
 
         private void Start()

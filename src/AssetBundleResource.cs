@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class AssetBundleResource
+{
+    public AssetBundle m_AssetBundle;
+}

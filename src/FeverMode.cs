@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class FeverMode : MonoBehaviour
+{
+    public float FeverTime;
+}

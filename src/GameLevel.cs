@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class GameLevel : MonoBehaviour
+{
+    public Rect Rect;
+}
