@@ -1,0 +1,85 @@
+using System;
+using System.Globalization;
+using System.Linq;
+using System.Text;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using UnityEngine.UI;
+
+public static class Program
+{
+    public static void RegisterScenes()
+    {
+        Host.RegisterScene(0, "Splash", () => Host.LoadView("Scenes/Splash"));
+        Host.RegisterScene(1, "Main", () =>
+        {
+            var camera = new GameObject("Main Camera");
+            camera.tag = "MainCamera";
+            camera.AddComponent<Camera>();
+            camera.transform.rotation = Quaternion.Euler(60, 45, 0);
+            new GameObject("Map");
+            new GameObject("bg_01").AddComponent<SpriteRenderer>();
+            new GameObject("GameMain").AddComponent<GameMain>();
+        });
+    }
+
+    public static string Screen()
+    {
+        var text = new StringBuilder();
+        foreach (var widget in UISystem.GetSingleton().Widgets)
+        {
+            text.Append("[" + widget.name + "]");
+            foreach (var label in widget.GetComponentsInChildren<Text>())
+            {
+                if (!string.IsNullOrEmpty(label.text))
+                {
+                    text.Append(" " + label.name + "=\"" + label.text + "\"");
+                }
+            }
+            text.AppendLine();
+        }
+        return text.ToString();
+    }
+
+    public static void Main(string[] args)
+    {
+        RegisterScenes();
+        SceneManager.LoadScene(0);
+        Host.Run(3);
+        Console.WriteLine("commands: tap | click <name> | wait <seconds> | screen | quit");
+        string line;
+        while ((line = Console.ReadLine()) != null)
+        {
+            var words = line.Split(' ', StringSplitOptions.RemoveEmptyEntries);
+            if (words.Length == 0)
+            {
+                continue;
+            }
+            switch (words[0])
+            {
+                case "tap":
+                    Host.Tap();
+                    Host.Step();
+                    break;
+                case "click":
+                    if (words.Length < 2 || !Host.Click(words[1]))
+                    {
+                        Console.WriteLine("no active button " + (words.Length < 2 ? "" : words[1]));
+                    }
+                    Host.Step();
+                    break;
+                case "wait":
+                    Host.Run(words.Length > 1 ? float.Parse(words[1], CultureInfo.InvariantCulture) : 1);
+                    break;
+                case "screen":
+                    Console.Write(Screen());
+                    break;
+                case "quit":
+                    return;
+                default:
+                    Console.WriteLine("unknown command " + words[0]);
+                    break;
+            }
+        }
+    }
+}
