@@ -1,6 +1,5 @@
 using System;
 using System.Globalization;
-using System.Linq;
 using System.Text;
 using UnityEngine;
 using UnityEngine.SceneManagement;
@@ -26,6 +25,13 @@ public static class Program
     public static string Screen()
     {
         var text = new StringBuilder();
+        foreach (var label in UnityEngine.Object.FindObjectsOfType<Text>())
+        {
+            if (label.GetComponentInParent<IUIWidget>() == null && !string.IsNullOrEmpty(label.text))
+            {
+                text.AppendLine("[" + label.transform.root.name + "] " + label.name + "=\"" + label.text + "\"");
+            }
+        }
         foreach (var widget in UISystem.GetSingleton().Widgets)
         {
             text.Append("[" + widget.name + "]");
@@ -37,6 +43,15 @@ public static class Program
                 }
             }
             text.AppendLine();
+            text.Append("  buttons:");
+            foreach (var button in widget.GetComponentsInChildren<Button>())
+            {
+                if (button.interactable)
+                {
+                    text.Append(" " + button.name);
+                }
+            }
+            text.AppendLine();
         }
         return text.ToString();
     }
@@ -45,7 +60,7 @@ public static class Program
     {
         RegisterScenes();
         SceneManager.LoadScene(0);
-        Host.Run(3);
+        Host.Run(0.5f);
         Console.WriteLine("commands: tap | click <name> | wait <seconds> | screen | quit");
         string line;
         while ((line = Console.ReadLine()) != null)

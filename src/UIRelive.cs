@@ -149,6 +149,7 @@ public class UIRelive : UI_ReliveBase
         EventUtil.CheckEvent("Relive_Check", null);
         UPSDKMgr.GetSingleton().showRewardAd("Relive", "Relive_Click", () =>
         {
+            GameUser.GetSingleton().UserInfo.HasRelive = false;
             CloseSelf();
             GameEngine.GetSingleton().SendEvent(new IEvent((int)CmdEvent.UpdateGame, null));
         });
