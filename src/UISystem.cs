@@ -52,6 +52,13 @@ public class UISystem : MonoBehaviourSingleton<UISystem>
         }
         widgets.RemoveAll(w => w == null);
         IUIWidget covered = widgets.Count > 0 ? widgets[widgets.Count - 1] : null;
+        if (covered is IUIBox && !(widget is IUIBox))
+        {
+            widgets.Insert(widgets.Count - 1, widget);
+            covered.transform.SetAsLastSibling();
+            widget.OnShowingBehind();
+            return widget;
+        }
         widgets.Add(widget);
         if (covered != null)
         {

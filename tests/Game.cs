@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Reflection;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using Xunit;
@@ -31,6 +32,11 @@ public static class Game
         com.adjust.sdk.Adjust.Sent.Clear();
         ObdetecSDK.Sent.Clear();
         Handheld.VibrateCount = 0;
+        foreach (string field in new[] { "_splashImageIsDownloading", "_hasShowed", "_packageName" })
+        {
+            Type type = field == "_hasShowed" ? typeof(SplashCanvasController) : typeof(GameCenter.Splash.SplashHelper);
+            type.GetField(field, BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, field == "_packageName" ? null : (object)false);
+        }
     }
 
     public static void Start(float seconds = 1)

@@ -24,10 +24,6 @@ public class SplashTests
     private static void Fresh(bool installedYesterday = true)
     {
         Game.Reset();
-        foreach (string field in new[] { "_splashImageIsDownloading", "_packageName" })
-        {
-            typeof(SplashHelper).GetField(field, BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, field == "_packageName" ? null : (object)false);
-        }
         Directory.CreateDirectory(Game.DataPath);
         Environment.SetEnvironmentVariable("UNITY_FIRST_INSTALL", (installedYesterday ? DateTime.UtcNow.AddDays(-2) : DateTime.UtcNow).ToString("o"));
     }
