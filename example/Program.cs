@@ -32,6 +32,27 @@ public static class Program
                 text.AppendLine("[" + label.transform.root.name + "] " + label.name + "=\"" + label.text + "\"");
             }
         }
+        foreach (var player in UnityEngine.Object.FindObjectsOfType<PlayerCube>())
+        {
+            if (player.enabled && player.IsRotating)
+            {
+                Transform pivot = player.transform;
+                Transform end = (player.LeftCylinder.position - pivot.position).sqrMagnitude > (player.RightCylinder.position - pivot.position).sqrMagnitude ? player.LeftCylinder : player.RightCylinder;
+                Vector3 local = pivot.parent.InverseTransformPoint(end.position);
+                int left = 0;
+                float nearest = float.MaxValue;
+                foreach (Transform obstacle in player.Obstacle)
+                {
+                    if (obstacle.localPosition.y > -0.8f && obstacle.GetComponent<Flower>() == null)
+                    {
+                        left++;
+                        nearest = Math.Min(nearest, (float)Math.Sqrt((obstacle.position - end.position).sqrMagnitude));
+                    }
+                }
+                text.AppendLine("[" + pivot.parent.name + "] stick end " + (player.Tiles.Contains(new Vector2((int)local.x, (int)local.z)) ? "over the map" : "off the map")
+                    + ", " + left + " obstacles left" + (left > 0 ? string.Format(CultureInfo.InvariantCulture, ", nearest {0:F1} from the stick end", nearest) : ""));
+            }
+        }
         foreach (var widget in UISystem.GetSingleton().Widgets)
         {
             text.Append("[" + widget.name + "]");
