@@ -77,12 +77,35 @@ public static class Program
         return text.ToString();
     }
 
+    public static bool Press(string name, int n)
+    {
+        foreach (var widget in UISystem.GetSingleton().Widgets)
+        {
+            foreach (var button in widget.GetComponentsInChildren<Button>())
+            {
+                if (button.interactable && button.name == name && --n == 0)
+                {
+                    try
+                    {
+                        button.onClick.Invoke();
+                    }
+                    catch (Exception e)
+                    {
+                        Debug.LogException(e);
+                    }
+                    return true;
+                }
+            }
+        }
+        return false;
+    }
+
     public static void Main(string[] args)
     {
         RegisterScenes();
         SceneManager.LoadScene(0);
         Host.Run(0.5f);
-        Console.WriteLine("commands: tap | click <name> | wait <seconds> | screen | quit");
+        Console.WriteLine("commands: tap | click <name> [n] | wait <seconds> | screen | quit");
         string line;
         while ((line = Console.ReadLine()) != null)
         {
@@ -98,9 +121,9 @@ public static class Program
                     Host.Step();
                     break;
                 case "click":
-                    if (words.Length < 2 || !Host.Click(words[1]))
+                    if (words.Length < 2 || !(words.Length > 2 ? Press(words[1], int.Parse(words[2], CultureInfo.InvariantCulture)) : Host.Click(words[1])))
                     {
-                        Console.WriteLine("no active button " + (words.Length < 2 ? "" : words[1]));
+                        Console.WriteLine("no active button " + (words.Length < 2 ? "" : string.Join(" ", words, 1, words.Length - 1)));
                     }
                     Host.Step();
                     break;

@@ -92,6 +92,7 @@ namespace UnityEngine
         public static void Vibrate()
         {
             VibrateCount++;
+            Debug.Log("[Handheld] vibrate");
         }
     }
 
