@@ -85,14 +85,7 @@ public static class Program
             {
                 if (button.interactable && button.name == name && --n == 0)
                 {
-                    try
-                    {
-                        button.onClick.Invoke();
-                    }
-                    catch (Exception e)
-                    {
-                        Debug.LogException(e);
-                    }
+                    Host.Press(button);
                     return true;
                 }
             }

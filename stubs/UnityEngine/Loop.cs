@@ -187,6 +187,12 @@ namespace UnityEngine
             {
                 return false;
             }
+            Press(button);
+            return true;
+        }
+
+        public static void Press(UI.Button button)
+        {
             try
             {
                 button.onClick.Invoke();
@@ -195,7 +201,6 @@ namespace UnityEngine
             {
                 Debug.LogException(e);
             }
-            return true;
         }
 
         public static GameObject LoadView(string pathUnderAssets)
