@@ -211,7 +211,7 @@ public class GameUser : MonoBehaviourSingleton<GameUser>{
 
     public void UpdateExp(){
         var lvl = GetLevelByExp(UserInfo.Exp);
-        if(lvl != 1){
+        if(lvl > 1){
             MonoBehaviourSingleton<GameUser>.GetSingleton().UserInfo.Exp = MonoBehaviourSingleton<GameUser>.GetSingleton().UserInfo.Exp - (MonoBehaviourSingleton<GameUser>.GetSingleton().UserInfo.Exp - 1)%4;
         }
         SaveData();

@@ -1,6 +1,7 @@
 using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
+using System.Linq;
 using Caldetro.Proto.Yami;
 using System;
 using renrivel;
@@ -544,7 +545,7 @@ public class PlayerCube : MonoBehaviour
         }
 
         //洗牌
-        pos.Sort((a, b) => 1 -  GameUtil.Random.Next(3));
+        pos = pos.OrderBy(p => GameUtil.Random.Next()).ToList();
         
         for (int i = 0; i < flowerCount; i++)
         {

@@ -235,15 +235,18 @@ public class UPSDKMgr : MonoBehaviourSingleton<UPSDKMgr> {
             yield return www;
 
 
-            // If the campaign or panel changed during the download, the texture is thrown away and
-            // not counted.
-            if (NowNativeAdId != adid || NowNativePanelId != pid)
+            // If the download failed, or the campaign or panel changed during it, the texture is
+            // thrown away and not counted.
+            if (!string.IsNullOrEmpty(www.error) || NowNativeAdId != adid || NowNativePanelId != pid)
             {
                 Debug.Log("UIPause.LoadIconImage: id diff: " + NowNativeAdId + " | " + adid);
+                Destroy(texture);
+                www.Dispose();
                 yield break;
             }
 
             www.LoadImageIntoTexture(texture);
+            www.Dispose();
             if (texture)
             {
                 Debug.Log("LoadIconImage end: " + url);
@@ -293,14 +296,17 @@ public class UPSDKMgr : MonoBehaviourSingleton<UPSDKMgr> {
             WWW www = new WWW(url);
             yield return www;
 
-            if (NowNativeAdId != adid || NowNativePanelId != pid)
+            if (!string.IsNullOrEmpty(www.error) || NowNativeAdId != adid || NowNativePanelId != pid)
             {
                 Debug.Log("UIPause.LoadIconImage: id diff: " + NowNativeAdId + " | " + adid);
+                Destroy(texture);
+                www.Dispose();
                 yield break;
             }
 
 
             www.LoadImageIntoTexture(texture);
+            www.Dispose();
             if (texture)
             {
                 Debug.Log("LoadCoverImage end: " + url);
@@ -369,10 +375,10 @@ public class UPSDKMgr : MonoBehaviourSingleton<UPSDKMgr> {
 
     public void Init()
     {
-        var hasGDPR = PlayerPrefs.GetInt("GDPR_SET", 0);
-        // A stored 1 shows the consent prompt. Any other value, including none stored, starts the
-        // SDKs with no prompt.
-        isEuropeanUserCallback(hasGDPR == 1 ? true : false, string.Empty);
+        var hasGDPR = PlayerPrefs.HasKey("GDPR_SET");
+        // The consent prompt shows until an answer is stored. A stored answer, yes or no, starts
+        // the SDKs with no prompt.
+        isEuropeanUserCallback(!hasGDPR, string.Empty);
     }
 
     public void showRewardAd(string cpCustomId, string fbEventName, System.Action rewardCallback){

@@ -19,11 +19,11 @@ public class AdsTests
         Game.Launch();
     }
 
-    private static string Campaigns(string adId)
+    private static string Campaigns(string adId, string icon = null)
     {
         string image = "file://" + Path.Combine(Assets.Root, "ui", "bg_01.png");
         string path = Path.Combine(Game.DataPath, adId + ".json");
-        File.WriteAllText(path, "{\"objects\":[{\"adId\":\"" + adId + "\",\"appName\":\"App " + adId + "\",\"appDesc\":\"d\",\"adCall\":\"Install\",\"iconUrl\":\"" + image + "\",\"imageUrl\":\"" + image + "\",\"index\":0}]}");
+        File.WriteAllText(path, "{\"objects\":[{\"adId\":\"" + adId + "\",\"appName\":\"App " + adId + "\",\"appDesc\":\"d\",\"adCall\":\"Install\",\"iconUrl\":\"" + (icon ?? image) + "\",\"imageUrl\":\"" + image + "\",\"index\":0}]}");
         return path;
     }
 
@@ -151,7 +151,7 @@ public class AdsTests
     }
 
     [Fact]
-    public void ImagesOfAReplacedCampaignAreDropped()
+    public void ImagesThatFailOrBelongToAReplacedCampaignAreDropped()
     {
         Game.Start();
         var shown = Shown(() =>
@@ -168,6 +168,15 @@ public class AdsTests
         });
         Assert.Equal(2, Ads.NativeAdResLoadedCnt);
         Assert.Equal("B", Assert.Single(shown).Campaign.adId);
+
+        Environment.SetEnvironmentVariable("MINTEGRAL_CAMPAIGNS", Campaigns("C", "file://" + Path.Combine(Game.DataPath, "missing.png")));
+        shown = Shown(() =>
+        {
+            Ads.LoadNativeAd(1);
+            Host.Run(0.1f);
+        });
+        Assert.Empty(shown);
+        Assert.Equal(1, Ads.NativeAdResLoadedCnt);
     }
 
     [Fact]

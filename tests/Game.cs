@@ -32,6 +32,7 @@ public static class Game
         com.adjust.sdk.Adjust.Sent.Clear();
         ObdetecSDK.Sent.Clear();
         Handheld.VibrateCount = 0;
+        PlayerPrefs.SetInt("GDPR_SET", 1);
         foreach (string field in new[] { "_splashImageIsDownloading", "_hasShowed", "_packageName" })
         {
             Type type = field == "_hasShowed" ? typeof(SplashCanvasController) : typeof(GameCenter.Splash.SplashHelper);

@@ -201,17 +201,17 @@ public class JobTests
     public void Job02_ConsentBoxSavesTheAnswerAndStartsTheAds()
     {
         Settings();
-        PlayerPrefs.SetInt("GDPR_SET", 1);
+        PlayerPrefs.DeleteKey("GDPR_SET");
         Game.Launch();
         Transform canvas = UISystem.GetSingleton().canvas.transform;
         string onTop = canvas.GetChild(canvas.childCount - 1).name;
         Assert.NotNull(Game.Widget<UIYesNo>());
         Assert.False(IronSource.Agent.InterstitialReady);
-        List<string> log = Capture(() => Click("Btn_OFF"));
+        List<string> log = Capture(() => Click("Btn_On"));
         Assert.Null(Game.Widget<UIYesNo>());
-        Assert.Equal(0, PlayerPrefs.GetInt("GDPR_SET", -1));
-        Assert.Contains("[ironSource] consent False", log);
-        Assert.Contains("[Mintegral] authority_all_info = OFF", log);
+        Assert.Equal(1, PlayerPrefs.GetInt("GDPR_SET", -1));
+        Assert.Contains("[ironSource] consent True", log);
+        Assert.Contains("[Mintegral] authority_all_info = ON", log);
         Assert.True(IronSource.Agent.InterstitialReady && IronSource.Agent.BannerLoaded);
         Relaunch();
         Assert.Null(Game.Widget<UIYesNo>());
@@ -361,6 +361,17 @@ public class JobTests
         long score = GameUser.GetSingleton().UserInfo.Score + 2 * Left(p).Count;
         Win();
         Assert.Equal(score, GameUser.GetSingleton().UserInfo.Score);
+
+        Vector2 at = new Vector2(p.transform.localPosition.x, p.transform.localPosition.z);
+        p.Tiles = new List<Vector2> { at, new Vector2(at.x + 1, at.y) };
+        int first = 0;
+        for (int i = 0; i < 600; i++)
+        {
+            p.GenerateFlower(1, p.transform.position, 1, null);
+            Vector3 target = p.Obstacle.GetChild(p.Obstacle.childCount - 1).GetComponent<AccMovement>().Target;
+            first += Math.Abs(target.x - p.transform.parent.position.x - at.x) < 0.5f ? 1 : 0;
+        }
+        Assert.InRange(first, 240, 360);
     }
 
     [Fact]

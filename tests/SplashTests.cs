@@ -121,6 +121,19 @@ public class SplashTests
         Assert.True(PlayerPrefs.HasKey("gc_click_time_" + Package));
     }
 
+    [Fact]
+    public void ASplashSceneThatShowsNothingCountsNoDisplayAndOpensTheGameOnce()
+    {
+        Fresh(false);
+        File.WriteAllBytes(SplashFile, Image);
+        Cloud("UPYiRXX=1", "AaBqUlG=3");
+        Game.Launch(0.5f);
+        Assert.Equal(1, SceneManager.GetActiveScene().buildIndex);
+        Assert.False(PlayerPrefs.HasKey("splash_show_times"));
+        Assert.DoesNotContain("gc_30002", Facebook.Unity.FB.Sent);
+        Assert.Single(UnityEngine.Object.FindObjectsOfType<UILevelInfo>());
+    }
+
     [Theory]
     [InlineData(false)]
     [InlineData(true)]

@@ -168,6 +168,9 @@ public class UserTests
         User.UserInfo.Exp = 8;
         User.UpdateExp();
         Assert.Equal(5u, User.UserInfo.Exp);
+        User.UserInfo.Exp = 0;
+        User.UpdateExp();
+        Assert.Equal(0u, User.UserInfo.Exp);
     }
 
     [Fact]

@@ -125,7 +125,7 @@ namespace UnityEngine
         }
     }
 
-    public class WWW : CustomYieldInstruction
+    public class WWW : CustomYieldInstruction, IDisposable
     {
         private readonly WebFetch fetch;
         private AssetBundle bundle;
@@ -181,6 +181,11 @@ namespace UnityEngine
             texture.LoadImage(bytes);
         }
 
+        public void Dispose()
+        {
+            fetch.data = new byte[0];
+        }
+
         public AssetBundle assetBundle
         {
             get
@@ -198,7 +203,7 @@ namespace UnityEngine
 
 namespace UnityEngine.Networking
 {
-    public class UnityWebRequest
+    public class UnityWebRequest : IDisposable
     {
         private readonly string url;
         private WebFetch fetch;
@@ -233,6 +238,11 @@ namespace UnityEngine.Networking
         {
             string value;
             return isDone && fetch.headers.TryGetValue(name, out value) ? value : null;
+        }
+
+        public void Dispose()
+        {
+            fetch = null;
         }
     }
 
