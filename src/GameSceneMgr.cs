@@ -97,9 +97,9 @@ public class GameSceneMgr : MonoBehaviourSingleton<GameSceneMgr>
         {
 			for (int i=0; i<mns.Length; ++i)
             {
-				// StartsWith because a renderer's runtime material name carries a suffix such as "
-				// (Instance)".
-				if ( mr.material.name.StartsWith( mns[i] ) )
+				// StartsWith because a material name may carry a suffix such as " (Instance)". The
+				// shared material is read, so no copy is made only to be replaced.
+				if ( mr.sharedMaterial.name.StartsWith( mns[i] ) )
 				{
 					mr.material = mts[i];
 					break;

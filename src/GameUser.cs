@@ -183,12 +183,14 @@ public class GameUser : MonoBehaviourSingleton<GameUser>{
             var www = UnityWebRequest.Get("https://www.google.cn");
             yield return www.SendWebRequest();
             if(www.isNetworkError){
+                www.Dispose();
                 yield return new WaitForSeconds(10f);
                 continue;
             }
             var dateStr = www.GetResponseHeader("Date");
+            www.Dispose();
             var dt = DateTime.Parse(dateStr);
-            var curTime = (int)(dt.Ticks / 10000000L);
+            var curTime = (int)dt.Subtract(new DateTime(1970, 1, 1, 0, 0, 0)).TotalSeconds;
             NetTime = curTime - (int)Time.realtimeSinceStartup;
             break;
         }

@@ -133,7 +133,7 @@ public static class GameUtil
         }
         catch (Exception ex)
         {
-            Debug.Log(ex.StackTrace);
+            Debug.Log(ex);
         }
         finally
         {

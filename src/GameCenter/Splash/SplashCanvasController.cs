@@ -102,9 +102,8 @@ namespace GameCenter.Splash
                 {
                     return false;
                 }
-                // Resets the daily count when the day of the month differs from that of the last
-                // show.
-                if (DateTime.Now.Day != lastTime.Day)
+                // Resets the daily count when the date differs from that of the last show.
+                if (DateTime.Now.Date != lastTime.Date)
                 {
                     PlayerPrefs.SetInt(SplashShowTimesKey, 0);
                 }
@@ -172,6 +171,7 @@ namespace GameCenter.Splash
                 "file://" + path);
             yield return imageRequest;
             image.texture = imageRequest.texture;
+            imageRequest.Dispose();
             if (setNativeSize)
             {
                 image.SetNativeSize();

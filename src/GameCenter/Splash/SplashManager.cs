@@ -103,7 +103,7 @@ namespace GameCenter.Splash
                     SceneManager.LoadScene(1);
                     return;
                 }
-                if (DateTime.Now.Day != lastTime.Day)
+                if (DateTime.Now.Date != lastTime.Date)
                 {
                     PlayerPrefs.SetInt(SplashShowTimesKey, 0);
                 }
@@ -186,6 +186,7 @@ namespace GameCenter.Splash
                 "file://" + path);
             yield return imageRequest;
             image.texture = imageRequest.texture;
+            imageRequest.Dispose();
             if (setNativeSize)
             {
                 image.SetNativeSize();
