@@ -14,10 +14,10 @@ public class ButtonSoundHandler : MonoBehaviour
 
     public void Start()
     {
-        LaterSignSound();
+        RegisterClickSounds();
     }
     
-    public void LaterSignSound()
+    public void RegisterClickSounds()
     {
         foreach (MapButtonNameToSoundKey data in OnClickHandleList)
         {

@@ -233,8 +233,8 @@ public static class GameUtil
             PropertyInfo[] infos = o.GetType().GetProperties(BindingFlags.Public | BindingFlags.Instance);
             foreach (PropertyInfo info in infos)
             {
-                var sry = info.GetCustomAttributes(typeof(ProtoBuf.ProtoMemberAttribute), true);
-                if (sry.Length == 0)
+                var protoMemberAttrs = info.GetCustomAttributes(typeof(ProtoBuf.ProtoMemberAttribute), true);
+                if (protoMemberAttrs.Length == 0)
                 {
                     continue;
                 }

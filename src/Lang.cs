@@ -17,15 +17,15 @@ public class Lang : MonoBehaviourSingleton<Lang>
     public string GetText(string key, params string[] replaces)
     {
         if (texts == null || !texts.ContainsKey(key)) return key;
-        var array = texts[key] as PList;
+        var translations = texts[key] as PList;
         string result = key;
-        if (array.ContainsKey(CurrentLang))
+        if (translations.ContainsKey(CurrentLang))
         {
-            result = array[CurrentLang] as string;
+            result = translations[CurrentLang] as string;
         }
-        else if (array.ContainsKey("ENGLISH"))
+        else if (translations.ContainsKey("ENGLISH"))
         {
-            result = array["ENGLISH"] as string;
+            result = translations["ENGLISH"] as string;
         }
         if (replaces == null)
         {

@@ -114,15 +114,15 @@ public class UILevelInfo : UI_LevelInfoBase
 			MonoBehaviourSingleton<UISystem>.GetSingleton().canvas.scaleFactor);
 		
 		Camera camera = MonoBehaviourSingleton<UISystem>.GetSingleton().Camera;
-		Vector3 posFromCenterHex = camera.WorldToScreenPoint(Child[Ctn_LT].transform.position);
-		Vector3 posToCenterHex = camera.WorldToScreenPoint(Child[Ctn_RB].transform.position);
+		Vector3 ltScreenPos = camera.WorldToScreenPoint(Child[Ctn_LT].transform.position);
+		Vector3 rbScreenPos = camera.WorldToScreenPoint(Child[Ctn_RB].transform.position);
 		
-		Debug.Log("UILevelInfo.OnMtgNativeLoaded 4: " + posFromCenterHex + posToCenterHex +
+		Debug.Log("UILevelInfo.OnMtgNativeLoaded 4: " + ltScreenPos + rbScreenPos +
 			Screen.width + " | " + Screen.height);
-		float adXOnScreen = posFromCenterHex.x;
-		float adYOnScreen = Screen.height - posFromCenterHex.y;
-		float adWidth = posToCenterHex.x - posFromCenterHex.x;
-		float adHeight = posFromCenterHex.y - posToCenterHex.y;
+		float adXOnScreen = ltScreenPos.x;
+		float adYOnScreen = Screen.height - ltScreenPos.y;
+		float adWidth = rbScreenPos.x - ltScreenPos.x;
+		float adHeight = ltScreenPos.y - rbScreenPos.y;
 		AdRect = new Rect(adXOnScreen, adYOnScreen, adWidth, adHeight);
 
 		if (isShowingTop)
@@ -513,11 +513,11 @@ public class UILevelInfo : UI_LevelInfoBase
 		var origin = Child[Txt_AddScore];
         origin.SetActive(true);
         AnimateEvent ae = Instantiate(origin, Child[Ctn_AddScore].transform).AddComponent<AnimateEvent>();
-        var ategxt = ae.GetComponentInChildren<Text>();
-        ategxt.text = "+" + score;
+        var addScoreText = ae.GetComponentInChildren<Text>();
+        addScoreText.text = "+" + score;
         if (args.IsBonus || MonoBehaviourSingleton<GameUser>.GetSingleton().IsBonusScoreLevel)
         {
-            ategxt.color = Color.red;
+            addScoreText.color = Color.red;
         }
         int px = GameUtil.Random.Next(180) - 90;
         int py = GameUtil.Random.Next(70) - 70;

@@ -11,8 +11,8 @@ public class UIModelStick : MonoBehaviour
 
     Transform StickGo;
     Transform StickCube;
-    Transform StickCylinder;
-    Transform StickCylinder1;
+    Transform RightCylinder;
+    Transform LeftCylinder;
 
 
     Vector3 AngleVelocity;
@@ -23,11 +23,11 @@ public class UIModelStick : MonoBehaviour
 
         StickGo = transform.Find("PlayerCube");
         StickCube = StickGo.Find("Cube");
-        StickCylinder = StickGo.Find("cylinder1");
-        StickCylinder1 = StickGo.Find("cylinder");
+        RightCylinder = StickGo.Find("cylinder1");
+        LeftCylinder = StickGo.Find("cylinder");
         Rigidbody = GetComponentInChildren<Rigidbody>();
 
-        TrailRenderer = StickCylinder.GetComponentInChildren<TrailRenderer>();
+        TrailRenderer = RightCylinder.GetComponentInChildren<TrailRenderer>();
         
     }
 
@@ -43,7 +43,7 @@ public class UIModelStick : MonoBehaviour
                 int len = gameConfigUnlock.length;
                 StickCube.localScale = new Vector3(len, StickCube.localScale.y, StickCube.localScale.z);
                 StickCube.localPosition = new Vector3(len / 2f, StickCube.localPosition.y);
-                StickCylinder.localPosition = new Vector3(len, 0);
+                RightCylinder.localPosition = new Vector3(len, 0);
 
                 AngleVelocity = new Vector3(0, gameConfigUnlock.angular, 0);
                 break;
@@ -61,10 +61,10 @@ public class UIModelStick : MonoBehaviour
                 if (!string.IsNullOrEmpty(gameConfigUnlock.prefab))
                 {
                     GameObject decoPrefab = NBAssetBundleManager.GetSingleton().LoadAsset<GameObject>("level", gameConfigUnlock.prefab);
-                    var go = GameObject.Instantiate(decoPrefab, StickCylinder, false);
+                    var go = GameObject.Instantiate(decoPrefab, RightCylinder, false);
                     go.transform.SetLayer(11);
                     Decos.Add(go);
-                    go = GameObject.Instantiate(decoPrefab, StickCylinder1, false);
+                    go = GameObject.Instantiate(decoPrefab, LeftCylinder, false);
                     go.transform.SetLayer(11);
                     Decos.Add(go);
                 }

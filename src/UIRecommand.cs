@@ -23,8 +23,8 @@ public class UIRecommand : UI_RecommandBase {
         UPSDKMgr.GetSingleton().showRewardAd("bump_rv_allpendulum_iOS", string.Empty, () => {
             GameUser.GetSingleton().UserInfo.CurrentStick = StickConfig.typeId;
             GameUser.GetSingleton().SaveData();
-            int curr = (int)(System.DateTime.Now.AddHours(1).Subtract(new System.DateTime(1970, 1, 1, 0, 0, 0))).TotalSeconds;
-            PlayerPrefs.SetInt("" + StickConfig.typeId + "_try", curr);
+            int expireTime = (int)(System.DateTime.Now.AddHours(1).Subtract(new System.DateTime(1970, 1, 1, 0, 0, 0))).TotalSeconds;
+            PlayerPrefs.SetInt("" + StickConfig.typeId + "_try", expireTime);
             if (this.OnWatchReward != null) {
                 this.OnWatchReward();
             }
