@@ -302,7 +302,7 @@ public class GameSceneMgr : MonoBehaviourSingleton<GameSceneMgr>
 		// Only two maps are tracked, so UnLoadLevel must run before the next LoadLevel or the
 		// older map stays in the scene unreferenced.
 		LastMap = CrtMap;
-		CrtMap = (GameObject)GameObject.Instantiate(go, MapCtn);
+		CrtMap = GameObject.Instantiate(go, MapCtn);
 		// A fresh map starts with its player disabled until GameStart.
 		SetMapState(GameConst.GameState.GameIdle);
 

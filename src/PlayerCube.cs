@@ -124,7 +124,7 @@ public class PlayerCube : MonoBehaviour
 	    uint exp = MonoBehaviourSingleton<GameUser>.GetSingleton().UserInfo.Exp;
         if (MonoBehaviourSingleton<FireBaseMgr>.GetSingleton().IsFeverModeA)
         {
-            LevelBonus = (int)Math.Max(LevelBonus, MonoBehaviourSingleton<GameUser>.GetSingleton().GetLevelInfo(0).scoreBonus);
+            LevelBonus = Math.Max(LevelBonus, MonoBehaviourSingleton<GameUser>.GetSingleton().GetLevelInfo(0).scoreBonus);
             if (exp > 4)
             {
                 NormalLength = 3 + (exp - 1) % 4;

@@ -53,8 +53,8 @@ public class UILevelInfo : UI_LevelInfoBase
         Show("Ctn_Level_5", false);
         Install("Txt_Times");
         Install("Txt_times");
-        SetText("Txt_Times", ("x" + MonoBehaviourSingleton<GameUser>.GetSingleton().GetLevelInfo(0).scoreBonus), new string[0]);
-        SetText("Txt_times", ("x" + MonoBehaviourSingleton<GameUser>.GetSingleton().GetLevelInfo(4).scoreBonus), new string[0]);
+        SetText("Txt_Times", "x" + MonoBehaviourSingleton<GameUser>.GetSingleton().GetLevelInfo(0).scoreBonus);
+        SetText("Txt_times", "x" + MonoBehaviourSingleton<GameUser>.GetSingleton().GetLevelInfo(4).scoreBonus);
         Show(Txt_CountDown, false);
         Show(Txt_Finish, false);
         Show(Ctn_WinEffect, false);

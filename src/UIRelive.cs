@@ -45,7 +45,7 @@ public class UIRelive : UI_ReliveBase
             {
                 UIUtil.LoadUI("UI_Recommand", Vector3.zero, Child[Plh_recommand].transform).AddComponent<UIRecommand>().StickConfig = GameUtil.RandomOne(recommondSticks);
             }
-            SubscribeEvent((int)CmdEvent.MtgNativeLoaded, this.OnMtgNativeLoaded);
+            SubscribeEvent(CmdEvent.MtgNativeLoaded, this.OnMtgNativeLoaded);
             UPSDKMgr.GetSingleton().LoadNativeAd(PanelId);
 
         }
@@ -59,7 +59,7 @@ public class UIRelive : UI_ReliveBase
         Show(Btn_relive, GameUser.GetSingleton().UserInfo.Lives == 0);
         Show(Btn_resurrection_times, GameUser.GetSingleton().UserInfo.Lives > 0);
 
-        SubscribeEvent((int)CmdEvent.PurchaseFinished, OnPurchaseLives);
+        SubscribeEvent(CmdEvent.PurchaseFinished, OnPurchaseLives);
 
         coverImage = Child[Img_AdCover].GetComponent<Image>();
         iconImage = Child[Img_AdIcon].GetComponent<Image>();
@@ -151,7 +151,7 @@ public class UIRelive : UI_ReliveBase
         {
             GameUser.GetSingleton().UserInfo.HasRelive = false;
             CloseSelf();
-            GameEngine.GetSingleton().SendEvent(new IEvent((int)CmdEvent.UpdateGame, null));
+            GameEngine.GetSingleton().SendEvent(new IEvent(CmdEvent.UpdateGame, null));
         });
     }
 
@@ -170,25 +170,25 @@ public class UIRelive : UI_ReliveBase
         {
             EventUtil.CheckEvent("Gameover_Restart", null);
             EventUtil.CheckEvent("Game_Finish", null);
-            GameEngine.GetSingleton().SendEvent(new IEvent((int)CmdEvent.LevelUpdate, new CmdEvent.LevelInfoUpdateArgs() { Result = false }));
+            GameEngine.GetSingleton().SendEvent(new IEvent(CmdEvent.LevelUpdate, new CmdEvent.LevelInfoUpdateArgs() { Result = false }));
         }
         GameUser.GetSingleton().UserInfo.HasRelive = true;
         CloseSelf();
         GameSceneMgr.GetSingleton().PlayCamOverlookCrtMapAnim(false, null);
-        GameEngine.GetSingleton().SendEvent(new IEvent((int)CmdEvent.UpdateGameState, new CmdEvent.GameSignalArgs() { Signal = GameConst.GameState.GameReady }));
+        GameEngine.GetSingleton().SendEvent(new IEvent(CmdEvent.UpdateGameState, new CmdEvent.GameSignalArgs() { Signal = GameConst.GameState.GameReady }));
         UISystem.GetSingleton().LoadWidget<UIStart>("UI_Start");
 
     }
     void OnClickBuyLife()
     {
-        GameEngine.GetSingleton().SendEvent(new IEvent((int)CmdEvent.Purchase, new CmdEvent.PurchaseArgs() { ProductName = "addlives" }));
+        GameEngine.GetSingleton().SendEvent(new IEvent(CmdEvent.Purchase, new CmdEvent.PurchaseArgs() { ProductName = "addlives" }));
     }
     void OnClickRelive()
     {
         GameUser.GetSingleton().UserInfo.Lives -= 1;
         GameUser.GetSingleton().SaveData();
         CloseSelf();
-        GameEngine.GetSingleton().SendEvent(new IEvent((int)CmdEvent.UpdateGame, null));
+        GameEngine.GetSingleton().SendEvent(new IEvent(CmdEvent.UpdateGame, null));
     }
     bool OnPurchaseLives(IEvent iev)
     {

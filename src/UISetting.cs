@@ -43,7 +43,7 @@ public class UISetting : UI_SettingBase {
     }
     void OnClickRestore()
     {
-        GameEngine.GetSingleton().SendEvent(new IEvent((int)CmdEvent.RestorePurchases, null));
+        GameEngine.GetSingleton().SendEvent(new IEvent(CmdEvent.RestorePurchases, null));
     }
     // Update is called once per frame
 	void Update () {

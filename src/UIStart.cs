@@ -45,7 +45,7 @@ public class UIStart : UI_StartBase {
 
     void OnClickNoads()
     {
-        GameEngine.GetSingleton().SendEvent(new IEvent((int)CmdEvent.Purchase, new CmdEvent.PurchaseArgs() { ProductName = IAPObserver.kProductIDNonConsumable}));
+        GameEngine.GetSingleton().SendEvent(new IEvent(CmdEvent.Purchase, new CmdEvent.PurchaseArgs() { ProductName = IAPObserver.kProductIDNonConsumable}));
     }
     void OnClickSetting()
     {
@@ -74,7 +74,6 @@ public class UIStart : UI_StartBase {
 
         CloseSelf();
         UPSDKMgr.GetSingleton().ShowBannerAd();
-        bool showTutorial = (GameSceneMgr.GetSingleton().CrtLevel == 0 && !PlayerPrefs.HasKey("ShowIntro"));
         StartGame();
     }
 
@@ -82,7 +81,7 @@ public class UIStart : UI_StartBase {
     {
         GameUser.GetSingleton().UserInfo.Score = 0;
         GameUser.GetSingleton().UserInfo.HasRelive = true;
-        GameEngine.GetSingleton().SendEvent(new IEvent((int)CmdEvent.UpdateGameState, new CmdEvent.GameSignalArgs() { Signal = GameConst.GameState.GameStart }));
+        GameEngine.GetSingleton().SendEvent(new IEvent(CmdEvent.UpdateGameState, new CmdEvent.GameSignalArgs() { Signal = GameConst.GameState.GameStart }));
         GameSceneMgr.GetSingleton().PlayCamFallAnim(true, () =>
         {
             GameSceneMgr.GetSingleton().SetMapState(GameConst.GameState.GameStart);
