@@ -7,7 +7,7 @@ public class GameMain : MonoBehaviour
     {
         ScriptableSingleton<GameEngine>.GetSingleton().InstallPlugin(new InitPlugin());
         MonoBehaviourSingleton<IAPObserver>.GetSingleton();
-        ScriptableSingleton<GameEngine>.GetSingleton().Subscribe(-50100, OnReportScore);
+        ScriptableSingleton<GameEngine>.GetSingleton().Subscribe(CmdEvent.ReportScore, OnReportScore);
         MonoBehaviourSingleton<GameSceneMgr>.GetSingleton();
         MonoBehaviourSingleton<UISystem>.GetSingleton().LoadWidget<UILevelInfo>("UI_LevelInfo");
         MonoBehaviourSingleton<UISystem>.GetSingleton().LoadWidget<UIStart>("UI_Start");
@@ -19,7 +19,7 @@ public class GameMain : MonoBehaviour
 
     void OnDestroy()
     {
-        ScriptableSingleton<GameEngine>.GetSingleton().Unsubscribe(-50100, OnReportScore);
+        ScriptableSingleton<GameEngine>.GetSingleton().Unsubscribe(CmdEvent.ReportScore, OnReportScore);
     }
 
     bool OnReportScore(IEvent evt)

@@ -7,6 +7,7 @@ using UnityEngine;
 using UnityEngine.Events;
 using UnityEngine.UI;
 using MTGCoverView;
+using Caldetro.Proto.Yami;
 using renrivel;
 
 public class UILevelInfo : UI_LevelInfoBase
@@ -75,22 +76,22 @@ public class UILevelInfo : UI_LevelInfoBase
         AddButtonOnClick(Img_Modal, OnClick);
         AddButtonOnClick(Btn_Stick, OnShowStick);
         AddButtonOnClick(Btn_Skin, OnShowSkin);
-        SubscribeEvent(-60000, UpdateLevelInfo);
+        SubscribeEvent(CmdEvent.LevelUpdate, UpdateLevelInfo);
         SubscribeEvent(-61000, UpdateMaxScore);
-        SubscribeEvent(-59001, OnGameScore);
-        SubscribeEvent(-59000, OnGameResult);
-        SubscribeEvent(-46000, GoRevive);
-        SubscribeEvent(-70000, OnGenFlower);
-        SubscribeEvent(-72000, OnStartFever);
-        SubscribeEvent(-73000, OnEndFever);
-        SubscribeEvent(-71000, OnGetFlower);
-        SubscribeEvent(-75000, OnFlowerFade);
-        SubscribeEvent(-59002, OnGetGameSignal);
-        SubscribeEvent(-74000, OnFlowerBlink);
-        SubscribeEvent(-76000, OnFeverTimeout);
+        SubscribeEvent((int)GameDefine.GameEvent.Level_Score, OnGameScore);
+        SubscribeEvent((int)GameDefine.GameEvent.Level_Result, OnGameResult);
+        SubscribeEvent(CmdEvent.UpdateGame, GoRevive);
+        SubscribeEvent((int)GameDefine.GameEvent.Level_SpawnFlower, OnGenFlower);
+        SubscribeEvent((int)GameDefine.GameEvent.Level_FlowerHide, OnStartFever);
+        SubscribeEvent((int)GameDefine.GameEvent.Level_ResetFlower, OnEndFever);
+        SubscribeEvent((int)GameDefine.GameEvent.Level_EatingFlower, OnGetFlower);
+        SubscribeEvent((int)GameDefine.GameEvent.Level_FlowerFade, OnFlowerFade);
+        SubscribeEvent(CmdEvent.UpdateGameState, OnGetGameSignal);
+        SubscribeEvent((int)GameDefine.GameEvent.Level_FinFlowerAlert, OnFlowerBlink);
+        SubscribeEvent((int)GameDefine.GameEvent.Level_FinFlowerHide, OnFeverTimeout);
         SubscribeEvent(-59003, OnReady);
         SubscribeEvent(-77000, OnShowRecommand);
-		SubscribeEvent(-58000, OnMtgNativeLoaded);
+		SubscribeEvent(CmdEvent.MtgNativeLoaded, OnMtgNativeLoaded);
 		coverImage = Child[Img_AdCover].GetComponent<Image>();
 		iconImage = Child[Img_AdIcon].GetComponent<Image>();
 		Show(Ctn_NativeAd, false);
@@ -247,7 +248,7 @@ public class UILevelInfo : UI_LevelInfoBase
         if (InitedFever)
             return;
         InitedFever = true;
-        for (int i = 0; i < 3; ++i)
+        for (int i = 0; i < Ctn_Buff_COUNT; ++i)
         {
             var item = Child[Ctn_Buff_PREFIX + i].AddComponent<IUIWidget>();
             item.Install(new string[] { "Buff_Bg", "Buff_On", "Buff_On_Red" });
@@ -348,7 +349,7 @@ public class UILevelInfo : UI_LevelInfoBase
 
     void UpdateFever(int feverCnt)
     {
-        for (int i = 0; i < 3; ++i)
+        for (int i = 0; i < Ctn_Buff_COUNT; ++i)
         {
             var item = Child[Ctn_Buff_PREFIX + i].GetComponent<IUIWidget>();
             item.Show("Buff_On", i < feverCnt);
@@ -446,7 +447,7 @@ public class UILevelInfo : UI_LevelInfoBase
             {
                 Show(Txt_CountDown, false);
                 Show(Ctn_Head, true);
-                ScriptableSingleton<GameEngine>.GetSingleton().SendEvent(new IEvent(-60000, new CmdEvent.LevelInfoUpdateArgs { Result = true }));
+                ScriptableSingleton<GameEngine>.GetSingleton().SendEvent(new IEvent(CmdEvent.LevelUpdate, new CmdEvent.LevelInfoUpdateArgs { Result = true }));
                 MonoBehaviourSingleton<GameUser>.GetSingleton().IsBonusScoreLevel = false;
                 MonoBehaviourSingleton<GameUser>.GetSingleton().isStartCountDown = false;
                 TotalTime = 119;
@@ -464,7 +465,7 @@ public class UILevelInfo : UI_LevelInfoBase
             {
                 FeverCnt = 0;
                 EventUtil.CheckEvent("Game_Finish");
-                ScriptableSingleton<GameEngine>.GetSingleton().SendEvent(new IEvent(-60000, new CmdEvent.LevelInfoUpdateArgs { Result = false }));
+                ScriptableSingleton<GameEngine>.GetSingleton().SendEvent(new IEvent(CmdEvent.LevelUpdate, new CmdEvent.LevelInfoUpdateArgs { Result = false }));
             }
             MonoBehaviourSingleton<UISystem>.GetSingleton().LoadWidget<UIRelive>("UI_Relive");
         }
@@ -628,7 +629,7 @@ public class UILevelInfo : UI_LevelInfoBase
         SetText(Txt_EndLvl, (NowLvl + 1).ToString());
         
         IUIWidget item;
-        for (int i = 0; i < 4; ++i)
+        for (int i = 0; i < TOTAL_LEVEL_COUNT; ++i)
         {
             item = Child[Ctn_Level_PREFIX + i].GetComponent<IUIWidget>();
             if (i < index)
@@ -741,7 +742,7 @@ public class UILevelInfo : UI_LevelInfoBase
         {
             StopAllCoroutines();
             MonoBehaviourSingleton<GameUser>.GetSingleton().isStartCountDown = false;
-            ScriptableSingleton<GameEngine>.GetSingleton().SendEvent(new IEvent(-59000, new CmdEvent.GameResultArgs { Result = true }));
+            ScriptableSingleton<GameEngine>.GetSingleton().SendEvent(new IEvent((int)GameDefine.GameEvent.Level_Result, new CmdEvent.GameResultArgs { Result = true }));
         }
     }
 
@@ -810,7 +811,7 @@ public class UILevelInfo : UI_LevelInfoBase
                 Board = "YOUR_LEADERBOARD_ID",
                 Score = MonoBehaviourSingleton<GameUser>.GetSingleton().UserInfo.HighestScore
             };
-            ScriptableSingleton<GameEngine>.GetSingleton().SendEvent(new IEvent(-50100, arg));
+            ScriptableSingleton<GameEngine>.GetSingleton().SendEvent(new IEvent(CmdEvent.ReportScore, arg));
         }
         return true;
     }
